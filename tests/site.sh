@@ -1,13 +1,26 @@
 #!/usr/bin/env bash
-# Drives the site running on http://127.0.0.1:8080 with curl, one cookie jar a visitor.
+# Drives the site running on http://127.0.0.1:8080 (fresh database) with curl, one cookie jar a visitor.
 cd "$(dirname "$0")/.."
 B=http://127.0.0.1:8080 J=$(mktemp -d) pass=0 fail=0
 go() { local j=$1 p=$2; shift 2; curl -s -b $J/$j -c $J/$j -o $J/body -w '%{http_code} %{redirect_url}' "$@" "$B$p"; }
 has() { grep -q "$1" $J/body; }
+q() { sqlite3 src/App_Data/legal.db "$1"; }
+si() { curl -s -o /dev/null -w '%{redirect_url}' -d "name=$1&password=$2&tp=$3" $B/Home/signin; }
 t() { if eval "$2"; then pass=$((pass+1)); echo "ok - $1"; else fail=$((fail+1)); echo "FAIL - $1"; fi; }
 pages() { for p in / /Home/index1 /Home/about /Home/contacts /Home/practice /Home/sent; do [ "$(go v $p)" = "200 " ] && has '<h1>' || return 1; done; }
 
 t "public pages answer with their heading" pages
 t "Web API route registered at start" '[[ $(go v /api/values) == 404* ]] && has "\"Message\""'
+t "lawyer signs up and lands on lawprof" '[ "$(go L /Home/addlawyer -d "ln=ann&pas=p1&add=Main&tp=civil&age=40")" = "302 $B/Admin/lawprof" ] && [ "$(go L /Admin/lawprof)" = "200 " ] && has "<h1>ann</h1>"'
+t "taken lawyer name fails" '[ "$(go x /Home/addlawyer -d "ln=ann&pas=p9")" = "302 $B/Home/OperationFailed" ] && [ $(q "select count(*) from lawyer") = 1 ]'
+t "lawyer signs in" '[[ $(go L /Home/signin -d "name=ann&password=p1&tp=lawyer") == "302 $B/Admin/lawprof?"* ]]'
+t "wrong password leaves no session" '[[ $(go w /Home/signin -d "name=ann&password=bad&tp=lawyer") == */Admin/tempCheck ]] && [ "$(go w /Admin/tempCheck)" = "302 $B/Home/index" ]'
+go L /Home/addcl -d "cname=bob&cpass=b1&hdate=2027-01-15&ctype=civil&cage=30" >/dev/null
+go L /Home/addcl -d "cname=cat&cpass=c1&hdate=2027-02-20&ctype=criminal&cage=31" >/dev/null
+t "clients added with their case and first hearing" '[ "$(q "select c.client_name,k.case_type,h.hearing_date from client c join case1 k using(client_id) join hearing h using(case_id) where c.lawyer_id=1 order by 1" | tr "\n" ";")" = "bob|civil|2027-01-15 00:00:00;cat|criminal|2027-02-20 00:00:00;" ]'
+t "taken client name fails" '[ "$(go L /Home/addcl -d "cname=cat&cpass=x&hdate=2027-01-01")" = "302 $B/Admin/tempCheck" ] && [ $(q "select count(*) from client") = 2 ]'
+t "client signs in" '[[ $(go C /Home/signin -d "name=bob&password=b1&tp=client") == "302 $B/Home/clients?"* ]] && go C /Home/clients >/dev/null && has "<h1>bob</h1>"'
+out() { for p in "$@"; do [ "$(go $j $p)" = "302 $B/Home/index" ] || return 1; done; }
+t "signed out, private pages send home" 'go L /Admin/lawyerLogOut >/dev/null; go C /Home/clientLogOut >/dev/null; j=L out /Admin/lawprof /Admin/addc && j=C out /Home/clients'
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
