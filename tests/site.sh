@@ -20,7 +20,13 @@ go L /Home/addcl -d "cname=cat&cpass=c1&hdate=2027-02-20&ctype=criminal&cage=31"
 t "clients added with their case and first hearing" '[ "$(q "select c.client_name,k.case_type,h.hearing_date from client c join case1 k using(client_id) join hearing h using(case_id) where c.lawyer_id=1 order by 1" | tr "\n" ";")" = "bob|civil|2027-01-15 00:00:00;cat|criminal|2027-02-20 00:00:00;" ]'
 t "taken client name fails" '[ "$(go L /Home/addcl -d "cname=cat&cpass=x&hdate=2027-01-01")" = "302 $B/Admin/tempCheck" ] && [ $(q "select count(*) from client") = 2 ]'
 t "client signs in" '[[ $(go C /Home/signin -d "name=bob&password=b1&tp=client") == "302 $B/Home/clients?"* ]] && go C /Home/clients >/dev/null && has "<h1>bob</h1>"'
+t "ciewc lists the clients" 'go L /Admin/ciewc >/dev/null && has "1 bob 30" && has "Delete?cid=2"'
+t "ciewc1 lists the hearings" 'go L /Admin/ciewc1 >/dev/null && [ $(grep -o "<li>" $J/body | wc -l) = 2 ]'
+t "update renames and adds a hearing" 'go L /Admin/update/1 >/dev/null && has "value=\"bob\"" && [ "$(go L /Admin/UpdateItem/1 -d "namc=bobby&age=33&date=2027-03-01&desc=appeal")" = "302 $B/Admin/clupdated" ] && [ "$(q "select client_name,client_age,description from client join case1 using(client_id) join hearing using(case_id) where hearing_date like \"2027-03-01%\"")" = "bobby|33|appeal" ]'
+t "delete removes a client with its case and hearings" '[ "$(go L /Admin/cldeleteNow/2)" = "302 $B/Admin/delete" ] && [ "$(q "select count(*) from client; select count(*) from case1; select count(*) from hearing" | tr "\n" " ")" = "1 1 2 " ]'
+go L /Home/addcl -d "cname=dan&cpass=d1&hdate=2027-04-01&ctype=tax&cage=50" >/dev/null
+t "Home/Delete removes a client only with its token" 'go L "/Home/Delete?cid=2" >/dev/null && tok=$(grep -o "value=\"[^\"]*\" />" $J/body | head -1 | cut -d\" -f2) && go L /Home/Delete -d cid=2 >/dev/null; [ $(q "select count(*) from client") = 2 ] && [ "$(go L /Home/Delete -d cid=2 --data-urlencode "__RequestVerificationToken=$tok")" = "302 $B/Admin/lawprof" ] && [ $(q "select count(*) from client") = 1 ]'
 out() { for p in "$@"; do [ "$(go $j $p)" = "302 $B/Home/index" ] || return 1; done; }
-t "signed out, private pages send home" 'go L /Admin/lawyerLogOut >/dev/null; go C /Home/clientLogOut >/dev/null; j=L out /Admin/lawprof /Admin/addc && j=C out /Home/clients'
+t "signed out, private pages send home" 'go L /Admin/lawyerLogOut >/dev/null; go C /Home/clientLogOut >/dev/null; j=L out /Admin/lawprof /Admin/addc /Admin/ciewc /Admin/updateConfirmed /Admin/update/1 /Admin/delete && j=C out /Home/clients'
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]

@@ -100,6 +100,7 @@ namespace legalForum.Controllers
             hg.description = dc;
             hg.hearing_date = dt;
             hg.case_id = cs1.case_id;
+            db.hearings.Add(hg);
             db.SaveChanges();
             return RedirectToAction("../Admin/clupdated");
         }
