@@ -26,7 +26,11 @@ t "update renames and adds a hearing" 'go L /Admin/update/1 >/dev/null && has "v
 t "delete removes a client with its case and hearings" '[ "$(go L /Admin/cldeleteNow/2)" = "302 $B/Admin/delete" ] && [ "$(q "select count(*) from client; select count(*) from case1; select count(*) from hearing" | tr "\n" " ")" = "1 1 2 " ]'
 go L /Home/addcl -d "cname=dan&cpass=d1&hdate=2027-04-01&ctype=tax&cage=50" >/dev/null
 t "Home/Delete removes a client only with its token" 'go L "/Home/Delete?cid=2" >/dev/null && tok=$(grep -o "value=\"[^\"]*\" />" $J/body | head -1 | cut -d\" -f2) && go L /Home/Delete -d cid=2 >/dev/null; [ $(q "select count(*) from client") = 2 ] && [ "$(go L /Home/Delete -d cid=2 --data-urlencode "__RequestVerificationToken=$tok")" = "302 $B/Admin/lawprof" ] && [ $(q "select count(*) from client") = 1 ]'
+t "client sees hearings on detail" 'go C /Home/detail >/dev/null && has appeal'
+t "lawyer changes password" 'go L /Admin/change >/dev/null && has AdminChangePasswordNow/1 && go L /Admin/AdminChangePasswordNow/1 -d "oldPassword=p1&newPassword=p2&conPassword=p2" >/dev/null && [[ $(si ann p2 lawyer) == */Admin/lawprof?* && $(si ann p1 lawyer) == */tempCheck ]]'
+t "client changes password" 'go C /Home/changep >/dev/null && has AdminVerifyPassword/1 && go C /Home/AdminVerifyPassword/1 -d "oldPassword=b1&newPassword=b2&conPassword=b2" >/dev/null && [[ $(si bobby b2 client) == */Home/clients?* && $(si bobby b1 client) == */tempCheck ]]'
+t "wrong old password changes nothing" 'go L /Admin/AdminChangePasswordNow/1 -d "oldPassword=no&newPassword=p3" >/dev/null; go C /Home/AdminVerifyPassword/1 -d "oldPassword=no&newPassword=b3" >/dev/null; [[ $(si ann p2 lawyer) == */Admin/lawprof?* && $(si bobby b2 client) == */Home/clients?* ]]'
 out() { for p in "$@"; do [ "$(go $j $p)" = "302 $B/Home/index" ] || return 1; done; }
-t "signed out, private pages send home" 'go L /Admin/lawyerLogOut >/dev/null; go C /Home/clientLogOut >/dev/null; j=L out /Admin/lawprof /Admin/addc /Admin/ciewc /Admin/updateConfirmed /Admin/update/1 /Admin/delete && j=C out /Home/clients'
+t "signed out, private pages send home" 'go L /Admin/lawyerLogOut >/dev/null; go C /Home/clientLogOut >/dev/null; j=L out /Admin/lawprof /Admin/addc /Admin/ciewc /Admin/updateConfirmed /Admin/update/1 /Admin/delete /Admin/change && j=C out /Home/clients /Home/detail /Home/changep'
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
