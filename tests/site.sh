@@ -13,13 +13,13 @@ t "public pages answer with their heading" pages
 t "Web API route registered at start" '[[ $(go v /api/values) == 404* ]] && has "\"Message\""'
 t "lawyer signs up and lands on lawprof" '[ "$(go L /Home/addlawyer -d "ln=ann&pas=p1&add=Main&tp=civil&age=40")" = "302 $B/Admin/lawprof" ] && [ "$(go L /Admin/lawprof)" = "200 " ] && has "<h1>ann</h1>"'
 t "taken lawyer name fails" '[ "$(go x /Home/addlawyer -d "ln=ann&pas=p9")" = "302 $B/Home/OperationFailed" ] && [ $(q "select count(*) from lawyer") = 1 ]'
-t "lawyer signs in" '[[ $(go L /Home/signin -d "name=ann&password=p1&tp=lawyer") == "302 $B/Admin/lawprof?"* ]]'
+t "lawyer signs in, no password in the redirect" '[ "$(go L /Home/signin -d "name=ann&password=p1&tp=lawyer")" = "302 $B/Admin/lawprof" ]'
 t "wrong password leaves no session" '[[ $(go w /Home/signin -d "name=ann&password=bad&tp=lawyer") == */Admin/tempCheck ]] && [ "$(go w /Admin/tempCheck)" = "302 $B/Home/index" ]'
 go L /Home/addcl -d "cname=bob&cpass=b1&hdate=2027-01-15&ctype=civil&cage=30" >/dev/null
 go L /Home/addcl -d "cname=cat&cpass=c1&hdate=2027-02-20&ctype=criminal&cage=31" >/dev/null
 t "clients added with their case and first hearing" '[ "$(q "select c.client_name,k.case_type,h.hearing_date from client c join case1 k using(client_id) join hearing h using(case_id) where c.lawyer_id=1 order by 1" | tr "\n" ";")" = "bob|civil|2027-01-15 00:00:00;cat|criminal|2027-02-20 00:00:00;" ]'
 t "taken client name fails" '[ "$(go L /Home/addcl -d "cname=cat&cpass=x&hdate=2027-01-01")" = "302 $B/Admin/tempCheck" ] && [ $(q "select count(*) from client") = 2 ]'
-t "client signs in" '[[ $(go C /Home/signin -d "name=bob&password=b1&tp=client") == "302 $B/Home/clients?"* ]] && go C /Home/clients >/dev/null && has "<h1>bob</h1>"'
+t "client signs in, no password in the redirect" '[ "$(go C /Home/signin -d "name=bob&password=b1&tp=client")" = "302 $B/Home/clients" ] && go C /Home/clients >/dev/null && has "<h1>bob</h1>"'
 t "ciewc lists the clients" 'go L /Admin/ciewc >/dev/null && has "1 bob 30" && has "Delete?cid=2"'
 t "ciewc1 lists the hearings" 'go L /Admin/ciewc1 >/dev/null && [ $(grep -o "<li>" $J/body | wc -l) = 2 ]'
 t "update renames and adds a hearing" 'go L /Admin/update/1 >/dev/null && has "value=\"bob\"" && [ "$(go L /Admin/UpdateItem/1 -d "namc=bobby&age=33&date=2027-03-01&desc=appeal")" = "302 $B/Admin/clupdated" ] && [ "$(q "select client_name,client_age,description from client join case1 using(client_id) join hearing using(case_id) where hearing_date like \"2027-03-01%\"")" = "bobby|33|appeal" ]'
@@ -27,9 +27,9 @@ t "delete removes a client with its case and hearings" '[ "$(go L /Admin/cldelet
 go L /Home/addcl -d "cname=dan&cpass=d1&hdate=2027-04-01&ctype=tax&cage=50" >/dev/null
 t "Home/Delete removes a client only with its token" 'go L "/Home/Delete?cid=2" >/dev/null && tok=$(grep -o "value=\"[^\"]*\" />" $J/body | head -1 | cut -d\" -f2) && go L /Home/Delete -d cid=2 >/dev/null; [ $(q "select count(*) from client") = 2 ] && [ "$(go L /Home/Delete -d cid=2 --data-urlencode "__RequestVerificationToken=$tok")" = "302 $B/Admin/lawprof" ] && [ $(q "select count(*) from client") = 1 ]'
 t "client sees hearings on detail" 'go C /Home/detail >/dev/null && has appeal'
-t "lawyer changes password" 'go L /Admin/change >/dev/null && has AdminChangePasswordNow/1 && go L /Admin/AdminChangePasswordNow/1 -d "oldPassword=p1&newPassword=p2&conPassword=p2" >/dev/null && [[ $(si ann p2 lawyer) == */Admin/lawprof?* && $(si ann p1 lawyer) == */tempCheck ]]'
-t "client changes password" 'go C /Home/changep >/dev/null && has AdminVerifyPassword/1 && go C /Home/AdminVerifyPassword/1 -d "oldPassword=b1&newPassword=b2&conPassword=b2" >/dev/null && [[ $(si bobby b2 client) == */Home/clients?* && $(si bobby b1 client) == */tempCheck ]]'
-t "wrong old password changes nothing" 'go L /Admin/AdminChangePasswordNow/1 -d "oldPassword=no&newPassword=p3" >/dev/null; go C /Home/AdminVerifyPassword/1 -d "oldPassword=no&newPassword=b3" >/dev/null; [[ $(si ann p2 lawyer) == */Admin/lawprof?* && $(si bobby b2 client) == */Home/clients?* ]]'
+t "lawyer changes password" 'go L /Admin/change >/dev/null && has AdminChangePasswordNow/1 && go L /Admin/AdminChangePasswordNow/1 -d "oldPassword=p1&newPassword=p2&conPassword=p2" >/dev/null && [[ $(si ann p2 lawyer) == */Admin/lawprof && $(si ann p1 lawyer) == */tempCheck ]]'
+t "client changes password" 'go C /Home/changep >/dev/null && has AdminVerifyPassword/1 && go C /Home/AdminVerifyPassword/1 -d "oldPassword=b1&newPassword=b2&conPassword=b2" >/dev/null && [[ $(si bobby b2 client) == */Home/clients && $(si bobby b1 client) == */tempCheck ]]'
+t "wrong old password changes nothing" 'go L /Admin/AdminChangePasswordNow/1 -d "oldPassword=no&newPassword=p3" >/dev/null; go C /Home/AdminVerifyPassword/1 -d "oldPassword=no&newPassword=b3" >/dev/null; [[ $(si ann p2 lawyer) == */Admin/lawprof && $(si bobby b2 client) == */Home/clients ]]'
 out() { for p in "$@"; do [ "$(go $j $p)" = "302 $B/Home/index" ] || return 1; done; }
 t "signed out, private pages send home" 'go L /Admin/lawyerLogOut >/dev/null; go C /Home/clientLogOut >/dev/null; j=L out /Admin/lawprof /Admin/addc /Admin/ciewc /Admin/updateConfirmed /Admin/update/1 /Admin/delete /Admin/change && j=C out /Home/clients /Home/detail /Home/changep'
 echo "$pass passed, $fail failed"

@@ -92,7 +92,7 @@ namespace legalForum.Controllers
                 {
                     Session["lawyerName"] = l.lawyer_name;
                     Session["lawyerId"] = l.lawyer_id;
-                    return RedirectToAction("../Admin/lawprof", l);
+                    return RedirectToAction("../Admin/lawprof");
                 }
                 else
                 {
@@ -106,7 +106,7 @@ namespace legalForum.Controllers
                 {
                     Session["clientName"] = c.client_name;
                     Session["clientId"] = c.client_id.ToString();
-                    return RedirectToAction("../Home/clients", c);
+                    return RedirectToAction("../Home/clients");
                 }
                 else
                 {
