@@ -68,8 +68,18 @@ namespace legalForum.Controllers
             
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult cldeleteNow(int id) {
+            if (Session["lawyerId"] == null || Session["lawyerName"] == null)
+            {
+                return RedirectToAction("../Home/index");
+            }
             client cl = (from q in db.clients where q.client_id == id select q).FirstOrDefault();
+            if (cl == null)
+            {
+                return HttpNotFound();
+            }
             db.clients.Remove(cl);
             db.SaveChanges();
             return RedirectToAction("delete");
@@ -87,6 +97,10 @@ namespace legalForum.Controllers
 
         public ActionResult UpdateItem(int id)
         {
+            if (Session["lawyerId"] == null || Session["lawyerName"] == null)
+            {
+                return RedirectToAction("../Home/index");
+            }
             client cl = db.clients.Find(id);
             string nm = Request["namc"];
             string ag = Request["age"];

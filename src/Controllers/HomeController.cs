@@ -209,8 +209,16 @@ namespace legalForum.Controllers
         [ValidateAntiForgeryToken]
         public ActionResult DeleteConfirmed()
         {
+            if (Session["lawyerId"] == null || Session["lawyerName"] == null)
+            {
+                return RedirectToAction("../Home/index");
+            }
             int id = int.Parse(Request["cid"]);
             client cl = db.clients.Find(id);
+            if (cl == null)
+            {
+                return HttpNotFound();
+            }
             db.clients.Remove(cl);
             db.SaveChanges();
             return RedirectToAction("../Admin/lawprof");
