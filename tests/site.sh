@@ -30,7 +30,8 @@ t "Home/Delete removes a client only with its token and a session, once" 'go v "
 t "client sees hearings on detail" 'go C /Home/detail >/dev/null && has appeal'
 t "lawyer changes password" 'go L /Admin/change >/dev/null && has AdminChangePasswordNow/1 && go L /Admin/AdminChangePasswordNow/1 -d "oldPassword=p1&newPassword=p2&conPassword=p2" >/dev/null && [[ $(si ann p2 lawyer) == */Admin/lawprof && $(si ann p1 lawyer) == */tempCheck ]]'
 t "client changes password" 'go C /Home/changep >/dev/null && has AdminVerifyPassword/1 && go C /Home/AdminVerifyPassword/1 -d "oldPassword=b1&newPassword=b2&conPassword=b2" >/dev/null && [[ $(si bobby b2 client) == */Home/clients && $(si bobby b1 client) == */tempCheck ]]'
-t "wrong old password changes nothing" 'go L /Admin/AdminChangePasswordNow/1 -d "oldPassword=no&newPassword=p3" >/dev/null; go C /Home/AdminVerifyPassword/1 -d "oldPassword=no&newPassword=b3" >/dev/null; [[ $(si ann p2 lawyer) == */Admin/lawprof && $(si bobby b2 client) == */Home/clients ]]'
+no() { [ "$(go $1 $2 -d "oldPassword=$3&newPassword=x&conPassword=$4")" = "302 $B/Home/OperationFailed" ]; }
+t "wrong old password or unconfirmed new one fails, changes nothing" 'no L /Admin/AdminChangePasswordNow/1 no x && no L /Admin/AdminChangePasswordNow/1 p2 y && no C /Home/AdminVerifyPassword/1 no x && no C /Home/AdminVerifyPassword/1 b2 y && [[ $(si ann p2 lawyer) == */Admin/lawprof && $(si bobby b2 client) == */Home/clients ]]'
 out() { for p in "$@"; do [ "$(go $j $p)" = "302 $B/Home/index" ] || return 1; done; }
 t "signed out, private pages send home" 'go L /Admin/lawyerLogOut >/dev/null; go C /Home/clientLogOut >/dev/null; j=L out /Admin/lawprof /Admin/addc /Admin/ciewc /Admin/updateConfirmed /Admin/update/1 /Admin/delete /Admin/change && j=C out /Home/clients /Home/detail /Home/changep'
 echo "$pass passed, $fail failed"

@@ -41,7 +41,7 @@ namespace legalForum.Controllers
         public ActionResult AdminChangePasswordNow(int id, string oldPassword, string newPassword, string conPassword)
         {
             int lawyerId = int.Parse(Session["lawyerId"].ToString());
-            lawyer phNum = new lawyer();
+            lawyer phNum = null;
             try
             {
                 phNum = (from p in db.lawyers where p.lawyer_id == lawyerId && p.pass.Equals(oldPassword) select p).FirstOrDefault();
@@ -49,6 +49,10 @@ namespace legalForum.Controllers
             }
             catch (Exception ex)
             { }
+            if (phNum == null || newPassword != conPassword)
+            {
+                return RedirectToAction("../Home/OperationFailed");
+            }
             int Pid = phNum.lawyer_id;
             phNum.pass = newPassword;
             db.SaveChanges();

@@ -65,13 +65,17 @@ namespace legalForum.Controllers
         public ActionResult AdminVerifyPassword(int id, string oldPassword, string newPassword, string conPassword)
         {
             int clientId = int.Parse(Session["clientId"].ToString());
-            client phNum = new client();
+            client phNum = null;
             try {
                 phNum = (from p in db.clients where p.client_id == clientId && p.password.Equals(oldPassword) select p).FirstOrDefault();
 
             }
             catch (Exception ex)
             { }
+            if (phNum == null || newPassword != conPassword)
+            {
+                return RedirectToAction("../Home/OperationFailed");
+            }
             int Pid = phNum.client_id;
             phNum.password = newPassword;
             db.SaveChanges();
