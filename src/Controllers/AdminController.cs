@@ -155,7 +155,7 @@ namespace legalForum.Controllers
             List<client> cl = (from p in db.clients select p).ToList();
             List<hearing> hg = (from p1 in db.hearings select p1).ToList();
             ViewBag.ciewc = cl;
-            ViewBag.ciewc = hg;
+            ViewBag.ciewc1 = hg;
             return View();
         }
 
