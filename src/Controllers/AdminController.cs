@@ -41,20 +41,20 @@ namespace legalForum.Controllers
         public ActionResult AdminChangePasswordNow(int id, string oldPassword, string newPassword, string conPassword)
         {
             int lawyerId = int.Parse(Session["lawyerId"].ToString());
-            lawyer phNum = null;
+            lawyer l = null;
             try
             {
-                phNum = (from p in db.lawyers where p.lawyer_id == lawyerId && p.pass.Equals(oldPassword) select p).FirstOrDefault();
+                l = (from p in db.lawyers where p.lawyer_id == lawyerId && p.pass.Equals(oldPassword) select p).FirstOrDefault();
 
             }
             catch (Exception ex)
             { }
-            if (phNum == null || newPassword != conPassword)
+            if (l == null || newPassword != conPassword)
             {
                 return RedirectToAction("../Home/OperationFailed");
             }
-            int Pid = phNum.lawyer_id;
-            phNum.pass = newPassword;
+            int Pid = l.lawyer_id;
+            l.pass = newPassword;
             db.SaveChanges();
             return RedirectToAction("pswch", "Admin");
         }
@@ -62,9 +62,9 @@ namespace legalForum.Controllers
         public ActionResult delete() {
             if (Session["lawyerId"] != null && Session["lawyerName"] != null)
             {
-                List<client> gcs = (from pk in db.clients select pk).ToList();
+                List<client> clients = (from pk in db.clients select pk).ToList();
 
-                return View(gcs);
+                return View(clients);
             }
             else {
                 return RedirectToAction("../Home/index");

@@ -45,8 +45,8 @@ namespace legalForum.Controllers
         public ActionResult detail() {
             if (Session["clientId"] != null && Session["clientName"] != null)
             {
-                List<hearing> nms = (from p in db.hearings select p).ToList();
-                return View(nms);
+                List<hearing> hearings = (from p in db.hearings select p).ToList();
+                return View(hearings);
             }
             else {
                 return RedirectToAction("../Home/index");
@@ -65,19 +65,19 @@ namespace legalForum.Controllers
         public ActionResult AdminVerifyPassword(int id, string oldPassword, string newPassword, string conPassword)
         {
             int clientId = int.Parse(Session["clientId"].ToString());
-            client phNum = null;
+            client c = null;
             try {
-                phNum = (from p in db.clients where p.client_id == clientId && p.password.Equals(oldPassword) select p).FirstOrDefault();
+                c = (from p in db.clients where p.client_id == clientId && p.password.Equals(oldPassword) select p).FirstOrDefault();
 
             }
             catch (Exception ex)
             { }
-            if (phNum == null || newPassword != conPassword)
+            if (c == null || newPassword != conPassword)
             {
                 return RedirectToAction("../Home/OperationFailed");
             }
-            int Pid = phNum.client_id;
-            phNum.password = newPassword;
+            int Pid = c.client_id;
+            c.password = newPassword;
             db.SaveChanges();
             return RedirectToAction("clpswch", "Home");
         }
@@ -122,11 +122,11 @@ namespace legalForum.Controllers
 
 
         public ActionResult addlawyer() {
-       string name = Request["ln"];
-       string pas = Request["pas"];
-       string ag = Request["add"];
+            string name = Request["ln"];
+            string pas = Request["pas"];
+            string adr = Request["add"];
             string tp = Request["tp"];
-            string adr = Request["age"];
+            string ag = Request["age"];
 
             var check = (from x in db.lawyers where (x.lawyer_name == name) select x).Any();
             if (check)
@@ -137,8 +137,8 @@ namespace legalForum.Controllers
       
             l.lawyer_name = name;
             l.pass = pas;
-            l.address = ag;
-            l.lawyer_age = adr;
+            l.address = adr;
+            l.lawyer_age = ag;
             l.lawyer_type = tp;
 
             db.lawyers.Add(l);
