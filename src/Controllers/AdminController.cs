@@ -53,7 +53,6 @@ namespace legalForum.Controllers
             {
                 return RedirectToAction("../Home/OperationFailed");
             }
-            int Pid = l.lawyer_id;
             l.pass = newPassword;
             db.SaveChanges();
             return RedirectToAction("pswch", "Admin");

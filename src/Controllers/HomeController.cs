@@ -76,7 +76,6 @@ namespace legalForum.Controllers
             {
                 return RedirectToAction("../Home/OperationFailed");
             }
-            int Pid = c.client_id;
             c.password = newPassword;
             db.SaveChanges();
             return RedirectToAction("clpswch", "Home");
@@ -168,7 +167,6 @@ namespace legalForum.Controllers
             {
                 return RedirectToAction("../Admin/tempCheck");
             }
-            lawyer lr = new lawyer();
             case1 cs = new case1();
             hearing hg = new hearing();
             client c = new client();
@@ -179,11 +177,9 @@ namespace legalForum.Controllers
             cs.case_type = ctype;
             c.lawyer_id = Convert.ToInt32(Session["lawyerId"]);
             db.clients.Add(c);
-            int lc = c.client_id;
-            cs.client_id = lc;
+            cs.client_id = c.client_id;
             db.case1.Add(cs);
-            int hc = cs.case_id;
-            hg.case_id = hc;
+            hg.case_id = cs.case_id;
             db.hearings.Add(hg);
 
             
