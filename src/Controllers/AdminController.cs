@@ -111,12 +111,12 @@ namespace legalForum.Controllers
             string dc = Request["desc"];
 
             hearing hg = new hearing();
-            case1 cs1 = (from c in db.case1 where c.client_id == id select c).FirstOrDefault();
+            case1 cs = (from c in db.case1 where c.client_id == id select c).FirstOrDefault();
             cl.client_name = nm;
             cl.client_age = ag;
             hg.description = dc;
             hg.hearing_date = dt;
-            hg.case_id = cs1.case_id;
+            hg.case_id = cs.case_id;
             db.hearings.Add(hg);
             db.SaveChanges();
             return RedirectToAction("../Admin/clupdated");
@@ -151,10 +151,10 @@ namespace legalForum.Controllers
 
         public ActionResult ciewc1()
         {
-            List<client> cl = (from p in db.clients select p).ToList();
-            List<hearing> hg = (from p1 in db.hearings select p1).ToList();
-            ViewBag.ciewc = cl;
-            ViewBag.ciewc1 = hg;
+            List<client> clients = (from p in db.clients select p).ToList();
+            List<hearing> hearings = (from h in db.hearings select h).ToList();
+            ViewBag.clients = clients;
+            ViewBag.hearings = hearings;
             return View();
         }
 
