@@ -41,7 +41,7 @@ namespace legalForum
             typeof(DbXmlEnabledProviderManifest).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(XmlReader) }, null)
                 .Invoke(manifest, new object[] { XmlReader.Create(ef6.GetManifestResourceStream("System.Data.SQLite.SQLiteProviderServices.ProviderManifest.xml")) });
             FieldInfo format = type.GetField("_dateTimeFormat", BindingFlags.Instance | BindingFlags.NonPublic);
-            format.SetValue(manifest, Enum.ToObject(format.FieldType, 1)); // ISO8601, the provider's default
+            format.SetValue(manifest, SQLiteDateFormats.ISO8601); // the provider's default
             return (DbProviderManifest)manifest;
         }
 

@@ -1,6 +1,3 @@
-using System.Data.Entity;
-using System.Data.Entity.Infrastructure;
-
 namespace legalForum.Models
 {
     using System.Data.Entity;
